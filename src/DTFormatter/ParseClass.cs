@@ -539,10 +539,9 @@ namespace DTFormatter {
 
       // Protocol names must be trimmed to be matchable
       Regex rName = new Regex(@"[^0-9].*");
-      // rName drops leading digits from the protocol name. For ERROR, rotest drops the first
-      // character only when it is not "0"; the second character must not be "x", and the match
-      // covers the rest of the value.
-      Regex rotest = new Regex(@"[^0][^x].*");
+      // rName drops leading digits from the protocol name. For ERROR, rotest drops the leading
+      // zeros and a "0x", so "08" gives "8" and "0x52" gives "52".
+      Regex rotest = new Regex(@"[^0x].*");
 
       foreach (DataRow rrow in ParseClass.ErrorTable.Rows) {
         Match rm = rName.Match(rrow["PROTOCOL"].ToString());
