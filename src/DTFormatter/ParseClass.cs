@@ -93,6 +93,7 @@ namespace DTFormatter {
       }
       catch( Exception ex) {
         Console.WriteLine("Creating {0} - Error {1}", OutputFile + ".tmp", ex.ToString());
+        stream.Close();
         return false;
       }
 
@@ -515,6 +516,7 @@ namespace DTFormatter {
             Microsoft.Win32.RegistryKey rksVersion = rkTorlerenKey.OpenSubKey(subkey);
             if (rksVersion != null) {
               sInstallDir = (string)rksVersion.GetValue("InstallDir");
+              rksVersion.Close();
               if (sInstallDir != null) {
                 sProtErrPath = (sInstallDir + "bin\\proterr.dbf");
                 break;

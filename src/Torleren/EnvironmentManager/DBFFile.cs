@@ -117,12 +117,12 @@ namespace Torleren.EnvironmentManager
 
 			if( sqlQueryString.Equals( String.Empty ) )
 			{
-				throw new ArgumentException( "sqlQueryString", "A query string must be specified" );
+				throw new ArgumentException( "A query string must be specified", "sqlQueryString" );
 			}
 
 			if( dbfFile.Equals( String.Empty ) )
 			{
-				throw new ArgumentException( "dbfFile", "A DBF file must be specified" );
+				throw new ArgumentException( "A DBF file must be specified", "dbfFile" );
 			}
 
 			// Check the file exists
@@ -138,17 +138,22 @@ namespace Torleren.EnvironmentManager
 			// Open the connection
 			string connectionString	= string.Format( "Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Extended Properties=dBase IV", dbfPath );
 			OleDbConnection connection = new OleDbConnection( connectionString );
-			connection.Open();
+			try
+			{
+				connection.Open();
 
-			// Process the data
-			OleDbCommand dbCommand = new OleDbCommand( sqlQueryString, connection );
-			int rows = dbCommand.ExecuteNonQuery();
+				// Process the data
+				OleDbCommand dbCommand = new OleDbCommand( sqlQueryString, connection );
+				int rows = dbCommand.ExecuteNonQuery();
 
-			// Close the connection
-			connection.Close();
-
-			// Done
-			return rows;
+				// Done
+				return rows;
+			}
+			finally
+			{
+				// Close the connection
+				connection.Close();
+			}
 		}
 
 		/// <summary>
@@ -166,7 +171,7 @@ namespace Torleren.EnvironmentManager
 
 			if( dbfFile.Equals( String.Empty ) )
 			{
-				throw new ArgumentException( "dbfFile", "A DBF file must be specified" );
+				throw new ArgumentException( "A DBF file must be specified", "dbfFile" );
 			}
 
 			// Check the file exists
@@ -187,67 +192,76 @@ namespace Torleren.EnvironmentManager
 
 			// Open the connection
 			OleDbConnection cn = new OleDbConnection( connectionString );
-			cn.Open();
-
-			// Read all the records
-			OleDbCommand cmd = new OleDbCommand( queryString, cn );
-			OleDbDataReader dr = cmd.ExecuteReader();
-
-			// Create the data table
-			DataTable dt = new DataTable( dbfName );
-
-			// Join the schema
-			DataTable sc = dr.GetSchemaTable();
-			foreach( DataRow row in sc.Rows )
+			OleDbDataReader dr = null;
+			try
 			{
-				// Create a new column
-				DataColumn column = dt.Columns.Add();
-				column.ColumnName = (string)row["ColumnName"];
-				column.DataType = (Type)row["DataType"];
+				cn.Open();
 
-				// Set the maximum length
-				if( column.DataType == typeof( string ) )
+				// Read all the records
+				OleDbCommand cmd = new OleDbCommand( queryString, cn );
+				dr = cmd.ExecuteReader();
+
+				// Create the data table
+				DataTable dt = new DataTable( dbfName );
+
+				// Join the schema
+				DataTable sc = dr.GetSchemaTable();
+				foreach( DataRow row in sc.Rows )
 				{
-					// String columns keep the field width from the schema, so longer values
-					// assigned later are rejected by the DataTable.
-					column.MaxLength = (int)row["ColumnSize"];
-				}
-			}
+					// Create a new column
+					DataColumn column = dt.Columns.Add();
+					column.ColumnName = (string)row["ColumnName"];
+					column.DataType = (Type)row["DataType"];
 
-			// Join the data
-			while( dr.Read() )
-			{
-				// A record counts as deleted when every column converts to an empty string. Such
-				// rows are dropped, and so is any genuinely all-blank record.
-				bool notDeleted = false;	// Flag whether row has been deleted
-				DataRow row = dt.NewRow();	// Create a new row
-
-				// Read each column in the row
-				foreach( DataColumn column in dt.Columns )
-				{
-					// Retreive the data
-					row[column] = dr[column.ColumnName];
-
-					// Check for deleted rows
-					if( row[column].ToString().Length > 0 )
+					// Set the maximum length
+					if( column.DataType == typeof( string ) )
 					{
-						notDeleted = true;
+						// String columns keep the field width from the schema, so longer values
+						// assigned later are rejected by the DataTable.
+						column.MaxLength = (int)row["ColumnSize"];
 					}
 				}
 
-				// Only add the row if it hasn't been deleted
-				if( notDeleted )
+				// Join the data
+				while( dr.Read() )
 				{
-					dt.Rows.Add( row );
+					// A record counts as deleted when every column converts to an empty string. Such
+					// rows are dropped, and so is any genuinely all-blank record.
+					bool notDeleted = false;	// Flag whether row has been deleted
+					DataRow row = dt.NewRow();	// Create a new row
+
+					// Read each column in the row
+					foreach( DataColumn column in dt.Columns )
+					{
+						// Retreive the data
+						row[column] = dr[column.ColumnName];
+
+						// Check for deleted rows
+						if( row[column].ToString().Length > 0 )
+						{
+							notDeleted = true;
+						}
+					}
+
+					// Only add the row if it hasn't been deleted
+					if( notDeleted )
+					{
+						dt.Rows.Add( row );
+					}
 				}
+
+				// Done
+				return dt;
 			}
-
-			// Close the connection
-			dr.Close();
-			cn.Close();
-
-			// Done
-			return dt;
+			finally
+			{
+				// Close the connection
+				if( null != dr )
+				{
+					dr.Close();
+				}
+				cn.Close();
+			}
 		}	
 	}
 }
