@@ -267,8 +267,7 @@ namespace DTFormatter {
                   }
                 }
               }
-              catch(Exception ex) {
-                            ex.GetType();
+              catch(Exception) {
                 nHexLineNumber = 0;
                 // Declined to check for error codes in lines with different column 1 characters - lots of exceptions in no DCB codes.
                 bSelected = bNonDcds;

@@ -131,9 +131,8 @@ namespace Torleren.EnvironmentManager
 				throw new FileNotFoundException( "The DBF file could not be found", dbfFile );
 			}
 
-			// Retreive the folder and filename
+			// Retreive the folder
 			string dbfPath = Path.GetDirectoryName( dbfFile );
-			Path.GetFileNameWithoutExtension( dbfFile );
 
 			// Open the connection
 			string connectionString	= string.Format( "Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Extended Properties=dBase IV", dbfPath );
