@@ -136,8 +136,8 @@ namespace DTFormatter {
           }
 
           sCurrentDCB = sLine.Substring(3,nLengthDCB);
-          char c1stColumn = sLine.ToCharArray(0, 1)[0];  // Comment = '#', or read '$' or write '%' DDE termination
-          char c2ndColumn = sLine.ToCharArray(1, 1)[0];  // Outoing = '-', incoming = '=', incoming(async notify) = '>', error = '|'
+          char c1stColumn = sLine[0];  // Comment = '#', or read '$' or write '%' DDE termination
+          char c2ndColumn = sLine[1];  // Outoing = '-', incoming = '=', incoming(async notify) = '>', error = '|'
           switch (c2ndColumn) {
             case '<':
             case '>':
