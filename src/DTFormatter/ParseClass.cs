@@ -245,8 +245,8 @@ namespace DTFormatter {
                     if ((sLine.IndexOf("ErrDriver 0 ") < 0)) {
                       nTraceErrors++;
                       if(bMarkErrors) {
-                        // The "### " marker inserted here is what r6 and the "### ErrDriver "
-                        // search look for when the output is written.
+                        // The "### " marker inserted here is what rErrDriver and the
+                        // "### ErrDriver " search look for when the output is written.
                         sLine = sLine.Insert(nFilterValue, ErrMarker);
                       }
                     }
@@ -329,18 +329,18 @@ namespace DTFormatter {
       string sError;
       int nError;
 
-      // r captures the word before ", Port: " as the protocol. r2 keeps that word and the rest of
-      // the line, and r3 takes the port name that follows.
-      Regex r = new Regex(".*,(\\w*), Port: ", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
-      Regex r2 = new Regex(".*,(\\w*, Port: .*$)", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
-      Regex r3 = new Regex(".*, Port: (\\w*)", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+      // rProtocol captures the word before ", Port: " as the protocol. rTrap keeps that word and the
+      // rest of the line, and rPort takes the port name that follows.
+      Regex rProtocol = new Regex(".*,(\\w*), Port: ", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+      Regex rTrap = new Regex(".*,(\\w*, Port: .*$)", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+      Regex rPort = new Regex(".*, Port: (\\w*)", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
 
-      Regex r4 = new Regex("  Generic .* Driver (\\w*) .*", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
-      // r5 is applied to the previous output line to take the port name that comes before a "
-      // Generic " error line.
-      Regex r5 = new Regex("  \\w*\\s*\\w*\\s*(\\w*)", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+      Regex rGenericError = new Regex("  Generic .* Driver (\\w*) .*", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+      // rPreviousPort is applied to the previous output line to take the port name that comes
+      // before a "  Generic " error line.
+      Regex rPreviousPort = new Regex("  \\w*\\s*\\w*\\s*(\\w*)", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
 
-      Regex r6 = new Regex(".*### ErrDriver (\\w*) \\(", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+      Regex rErrDriver = new Regex(".*### ErrDriver (\\w*) \\(", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
 
       if(bGui) {
         Form1.progressMessage("Writing..");
@@ -354,14 +354,14 @@ namespace DTFormatter {
           // Read protocol for a file, assuming file will have format "Open file"->   1 0 0100000c { "Format.dbf" "" "SP_DATA" }
           if (sOut.Length > 12 && (sOut.Substring(0,2).Equals("->") || sOut.Substring(0,2).Equals("=>"))) {
             try {
-              Match m = r.Match(sOut);
+              Match m = rProtocol.Match(sOut);
               if(m.Success) {
                 sProtocol = m.Groups[1].Value;
               }
-              m = r2.Match(sOut);
+              m = rTrap.Match(sOut);
               if (m.Success) {
                 sTrap = m.Groups[1].Value;
-                m = r3.Match(sTrap);
+                m = rPort.Match(sTrap);
                 if (m.Success) {
                   // Save map of ports to protocols if not already exist
                   if (!mPortToProt.ContainsKey(m.Groups[1].Value)) {
@@ -381,7 +381,7 @@ namespace DTFormatter {
                 nError = 0;
                 sError = "";
                 try {
-                  Match m = r6.Match(sOut);
+                  Match m = rErrDriver.Match(sOut);
                   if (m.Success) {
                     sError = m.Groups[1].Value;
                   }
@@ -403,10 +403,10 @@ namespace DTFormatter {
                 sError = "";
                 sProtocol = "Unknown";
                 try {
-                  Match m = r4.Match(sOut);
+                  Match m = rGenericError.Match(sOut);
                   if (m.Success) {
                     sError = m.Groups[1].Value;
-                    m = r5.Match(sOutPrev);
+                    m = rPreviousPort.Match(sOutPrev);
                     if (m.Success) {
                       sPort = m.Groups[1].Value;
                       mPortToProt.TryGetValue(sPort, out sProtocol);
