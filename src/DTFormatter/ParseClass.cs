@@ -540,17 +540,17 @@ namespace DTFormatter {
 
       // Protocol names must be trimmed to be matchable
       Regex rName = new Regex(@"[^0-9].*");
-      // rName drops leading digits from the protocol name. For ERROR, rotest drops the leading
-      // zeros and a "0x", so "08" gives "8" and "0x52" gives "52".
-      Regex rotest = new Regex(@"[^0x].*");
+      // rName drops leading digits from the protocol name. For ERROR, rErrorCode drops the
+      // leading zeros and a "0x", so "08" gives "8" and "0x52" gives "52".
+      Regex rErrorCode = new Regex(@"[^0x].*");
 
       foreach (DataRow rrow in ParseClass.ErrorTable.Rows) {
         Match rm = rName.Match(rrow["PROTOCOL"].ToString());
         rrow["PROTOCOL"] = rm.ToString();
 
-        string sroCheck = rrow["ERROR"].ToString();
-        if (false == sroCheck.Equals("0")) {
-          rm = rotest.Match(sroCheck);
+        string sErrorCode = rrow["ERROR"].ToString();
+        if (false == sErrorCode.Equals("0")) {
+          rm = rErrorCode.Match(sErrorCode);
           rrow["ERROR"] = rm.ToString();
         }
       }
